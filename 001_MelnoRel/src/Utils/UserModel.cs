@@ -1,0 +1,9 @@
+namespace MelnoRel.Utils
+{
+    public class UserModel
+    {
+        public UserModel()
+        {
+        }
+    }
+}
