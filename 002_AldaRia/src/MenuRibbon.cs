@@ -10,11 +10,8 @@ using MelnoRel.Ribbon;
 
 using AldaRia;
 using static LordaRo.LicenseUtilsStatic;
-using OfficeHelpers;
 using System.IO;
 using LordaRo;
-using MelnoRel.Database;
-using MelnoRel.Configs;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -63,7 +60,7 @@ namespace AldaRia
             string filename = "";
             // SelectDocFile gives the output file name through filename. The completion message is
             // shown only when it returns true.
-            if(addIn.httpsFileRequest.SelectDocFile(language, active_mode, out filename))
+            if(addIn.httpsFileRequest.SelectDocFile(language, active_mode, ref filename))
             {
                 showFerdig(filename);
             }
@@ -81,7 +78,7 @@ namespace AldaRia
                 {
                     string language = addIn.thisAddInGlobals.configStatic.configDataStatic.currentspraakmaal;
                     string filename = "";
-                    if (addIn.httpsFileRequest.SelectDocFileCurrent(language, active_mode, out filename))
+                    if (addIn.httpsFileRequest.SelectDocFileCurrent(language, active_mode, ref filename))
                     {
                         showFerdig(filename);
                     }
@@ -101,7 +98,7 @@ namespace AldaRia
         }
         #endregion
         #region Knappar
-        public void OnTranslateAll(IRibbonControl control)
+        public async void OnTranslateAll(IRibbonControl control)
         {
             if (!checkLicense())
             {
@@ -149,7 +146,7 @@ namespace AldaRia
                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
 
 
-            TranslateAll();
+            await TranslateAll();
 
             switch (addIn.thisAddInGlobals.hostIsUp)
             {
@@ -340,7 +337,7 @@ namespace AldaRia
             
             return true;
         }
-        private void TranslateAll()
+        private async System.Threading.Tasks.Task TranslateAll()
         {
             application.System.Cursor = Microsoft.Office.Interop.Word.WdCursorType.wdCursorWait;
 
@@ -360,7 +357,7 @@ namespace AldaRia
                 // Paragraphs whose text myIdentifyIllegalChars flags are left untranslated.
                 if (!addIn.textUtils.myIdentifyIllegalChars(paragraphs[i].Range.Text))
                 {
-                    addIn.contextUtils.Oversett(paragraphs[i].Range, application);
+                    await addIn.contextUtils.Oversett(paragraphs[i].Range, application);
                 }
             }
 

@@ -14,7 +14,7 @@ namespace MelnoRel.Ribbon
 {
     /// <summary>
     /// Styled message dialog whose colours and fonts are read from the settings files in
-    /// %APPDATA%\Nynorobot each time its texts are set. Callers show it and read DialogResult.
+    /// %APPDATA%\Jalvobex each time its texts are set. Callers show it and read DialogResult.
     /// </summary>
     public class MsgBoxz : Form
     {
@@ -51,9 +51,9 @@ namespace MelnoRel.Ribbon
         /// When application is given, altText is a format string whose {0} receives the timestamped
         /// file name. Any literal braces in it must be doubled, or string.Format throws.
         /// </summary>
-        public void setTexts(string altGrpText, string altText, string altHead, bool showAnnuler, Application application = null)
+        public void setTexts(string altGrpText, string altText, string altHead, bool showAnnuler = false, Application application = null)
         {
-            var appData = Environment.ExpandEnvironmentVariables("%APPDATA%\\Nynorobot");
+            var appData = Environment.ExpandEnvironmentVariables("%APPDATA%\\Jalvobex");
             var colorFont = new ColorFont(appData + "\\colorFont.json", appData + "\\colorFontText.json");
 
             var btnBackGround = Color.FromArgb(colorFont.colorFontData.paneButtonColor);
@@ -126,7 +126,7 @@ namespace MelnoRel.Ribbon
         /// </summary>
         public void setGenneralTexts(string altText)
         {
-            var appData = Environment.ExpandEnvironmentVariables("%APPDATA%\\Nynorobot");
+            var appData = Environment.ExpandEnvironmentVariables("%APPDATA%\\Jalvobex");
             var colorFont = new ColorFont(appData + "\\colorFont.json", appData + "\\colorFontText.json");
 
             var btnBackGround = Color.FromArgb(colorFont.colorFontData.paneButtonColor);

@@ -78,7 +78,7 @@ namespace MelnoRel.Ribbon
         public void loadFont()
         {
             // Both JSON files are read from the user's roaming profile each time this is called.
-            string path = System.Environment.ExpandEnvironmentVariables("%APPDATA%\\Nynorobot");
+            string path = System.Environment.ExpandEnvironmentVariables("%APPDATA%\\Jalvobex");
             colorFont = new ColorFont(path + "\\colorFont.json", path + "\\colorFontText.json");
 
             // Each value is a packed 32-bit ARGB integer; an alpha byte of 0 makes the colour

@@ -211,7 +211,7 @@ namespace MelnoRel.Utils
             try
             {
                 System.Net.NetworkInformation.Ping myPing = new System.Net.NetworkInformation.Ping();
-                String host = "google.com";
+                String host = new Uri(thisAddInGlobals.configStatic.configDataStatic.host).Host;
                 byte[] buffer = new byte[32];
                 int timeout = 1000;
                 PingOptions pingOptions = new PingOptions();

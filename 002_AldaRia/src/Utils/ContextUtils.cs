@@ -10,7 +10,6 @@ using Font = Microsoft.Office.Interop.Word.Font;
 
 using MelnoRel;
 using MelnoRel.Utils;
-using MelnoRel.Apis;
 using MelnoRel.Ribbon;
 
 using Serilog;
@@ -29,6 +28,7 @@ namespace AldaRia.Utils
         public bool cont_links { get; set; } = false;
         public List<TextAndLinks> glob_tal { get; set; } = null;
         private Serilog.ILogger logger   { get; set; } = null;
+        private TextUtils       textUtils { get; set; } = null;
         private ThisAddIn       addIn    { get; set; } = null;
         private Application     appl     { get; set; } = null;
 

@@ -68,8 +68,8 @@ namespace LordaRo
             }
             // The startup check runs first so that the activated flag decides whether a
             // subscription key is released.
-            bool activated = lv.CheckAtStartup(ref activationStatusKnown, ref returnMsg,
-                                      ref nStatus, ref nDaysLeft, string.Empty);
+            bool activated = lv.CheckAtStartup(out activationStatusKnown, out returnMsg,
+                                      out nStatus, out nDaysLeft, string.Empty);
 
             Console.WriteLine("IsEvaluation: " + lv.IsEvaluation);
             Console.WriteLine("activationKey: " + activationKey + ", computerKey: " + computerKey);

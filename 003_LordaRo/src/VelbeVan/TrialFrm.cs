@@ -57,7 +57,7 @@ namespace VelbeVan
             var folder = Environment.ExpandEnvironmentVariables(@"%APPDATA%\Jalvobex");
             string colorFontLocation = folder + @"\colorFont.json";
             string colorFontTextLocation = folder + @"\colorFontText.json";
-            var colorFont = new LordaRo.ColorFont(colorFontLocation, colorFontTextLocation);
+            var colorFont = new MelnoRel.Utils.ColorFont(colorFontLocation, colorFontTextLocation);
 
             // FromArgb takes one packed 32-bit value with alpha in the high byte, so a stored
             // value with zero alpha gives a fully transparent colour.
@@ -93,24 +93,24 @@ namespace VelbeVan
             this.labAprove.Text = settings.settingsData.labTryLicenseAprove;
 
             // TEKST Font
-            labAprove.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            labEmail.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            labErrEmail.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            labErrName.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            labError.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            labFirma.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            labName.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            labTrialHelp.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            txtCompany.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            txtEmail.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
-            txtName.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labAprove.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labEmail.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labErrEmail.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labErrName.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labError.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labFirma.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labName.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            labTrialHelp.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            txtCompany.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            txtEmail.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            txtName.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
 
             // button Font
-            btnCancel.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneButtonFont, colorFont.colorFontData.paneButtonSize, colorFont.colorFontData.paneButtonStyle);
-            btnOk.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneButtonFont, colorFont.colorFontData.paneButtonSize, colorFont.colorFontData.paneButtonStyle);
+            btnCancel.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneButtonFont, colorFont.colorFontData.paneButtonSize, colorFont.colorFontData.paneButtonStyle);
+            btnOk.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneButtonFont, colorFont.colorFontData.paneButtonSize, colorFont.colorFontData.paneButtonStyle);
             // The checkbox uses the label font, not the button font, so it matches the consent
             // text beside it.
-            chkAprove.Font = LordaRo.Settings.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
+            chkAprove.Font = MelnoRel.Utils.Util.paneFont(colorFont.colorFontData.paneLabelFont, colorFont.colorFontData.paneLabelSize, colorFont.colorFontData.paneLabelStyle);
 
         }
 
