@@ -59,8 +59,9 @@ namespace LanguageService
                         var context = listener.GetContext();
                         ThreadPool.QueueUserWorkItem(_ => Serve(context));
                     }
-                    catch (HttpListenerException)
+                    catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException)
                     {
+                        // Stop closed the listener.
                     }
                 }
             }) { IsBackground = true }.Start();

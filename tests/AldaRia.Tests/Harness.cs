@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AldaRia;
+using MelnoRel;
+using MelnoRel.Utils;
+using Microsoft.Office.Core;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace AldaRia.Tests
+{
+    /// <summary>
+    /// The UI thread the add-in runs on, as in Word. Calls into the add-in go to it with no
+    /// SynchronizationContext, as Word's do; a dialog an action opens is found and answered from
+    /// the test while the action waits in it.
+    /// </summary>
+    public static class Ui
+    {
+        private static Control anchor;
+        private static readonly List<Exception> failures = new List<Exception>();
+
+        static Ui()
+        {
+            var ready = new ManualResetEventSlim();
+            Control created = null;
+            var thread = new Thread(() =>
+            {
+                Application.ThreadException += (s, e) => { lock (failures) failures.Add(e.Exception); };
+                created = new Control();
+                created.CreateControl();
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.Wait();
+            anchor = created;
+        }
+
+        /// <summary>Starts the action on the UI thread and returns at once.</summary>
+        public static void Post(Action action)
+        {
+            anchor.BeginInvoke(new Action(() =>
+            {
+                var context = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(null);
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    lock (failures) failures.Add(e);
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(context);
+                }
+            }));
+        }
+
+        public static T Get<T>(Func<T> func) => (T)anchor.Invoke(func);
+
+        public static void Run(Action action) => anchor.Invoke(action);
+
+        /// <summary>Waits until probe gives true, failing the test with what the UI threw.</summary>
+        public static void Until(Func<bool> probe, string what, int seconds = 30)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (true)
+            {
+                lock (failures)
+                    if (failures.Count > 0)
+                    {
+                        var e = failures[0];
+                        failures.Clear();
+                        throw new Exception("The UI failed while waiting for " + what, e);
+                    }
+                if (Get(probe))
+                    return;
+                if (DateTime.Now > end)
+                    throw new TimeoutException("Waited in vain for " + what);
+                Thread.Sleep(50);
+            }
+        }
+
+        public static List<Form> OpenForms() => Get(() => Application.OpenForms.Cast<Form>().ToList());
+
+        /// <summary>The open, visible window of type T (which Text matches head, when given).</summary>
+        public static T Dialog<T>(string head = null) where T : Form
+        {
+            T found = null;
+            Until(() => (found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (head == null || f.Text == head))) != null,
+                typeof(T).Name + " " + head);
+            return found;
+        }
+
+        /// <summary>Runs the action on the thread that owns the control.</summary>
+        public static void On(Control control, Action action) => control.Invoke(action);
+
+        public static T On<T>(Control control, Func<T> func) => (T)control.Invoke(func);
+
+        public static T Find<T>(Control parent, string name) where T : Control =>
+            On(parent, () => (T)parent.Controls.Find(name, true).Single());
+
+        public static string Text(Control parent, string name) => On(parent, () => parent.Controls.Find(name, true).Single().Text);
+
+        /// <summary>Clicks the named button, or the one with that text, as the user does: the pointer enters it first.</summary>
+        public static void Click(Control parent, string nameOrText) => parent.BeginInvoke(new Action(() =>
+        {
+            var button = parent.Controls.Find(nameOrText, true).OfType<Button>().FirstOrDefault()
+                ?? All(parent).OfType<Button>().First(b => b.Text == nameOrText);
+            MouseEnter(button);
+            button.PerformClick();
+        }));
+
+        public static void MouseEnter(Control control) =>
+            typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+
+        public static IEnumerable<Control> All(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        /// <summary>All the text a window shows.</summary>
+        public static string Shown(Control window) =>
+            On(window, () => window.Text + "\n" + string.Join("\n", All(window).Select(c => c.Text)));
+
+        public static void CloseAll()
+        {
+            foreach (var form in OpenForms())
+                try
+                {
+                    form.BeginInvoke(new Action(form.Close));
+                }
+                catch (Exception)
+                {
+                }
+            lock (failures)
+                failures.Clear();
+        }
+    }
+
+    /// <summary>
+    /// Word with a document open and the add-in started as Word starts it, in a user folder of
+    /// its own, with the language-service stand-in on a free port of this machine.
+    /// </summary>
+    public sealed class Session : IDisposable
+    {
+        public const string ServiceKey = "YOUR_LICENSE_KEY";
+
+        public Session(bool accepted = true, bool licensed = true, string document = "eksempel.docx", params string[] serviceKeys)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "aldaria-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("APPDATA", Folder);
+            Directory.CreateDirectory(Path.Combine(Folder, "Jalvobex"));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            // The first start writes config.json; it is then pointed at this machine.
+            var config = new ConfigStatic(Path.Combine(Folder, "Jalvobex", "config.json"));
+            config.configDataStatic.host = "http://127.0.0.1";
+            config.configDataStatic.port = Port.ToString();
+            config.configDataStatic.godkjenn = accepted;
+            config.saveConfig();
+
+            Service = new LanguageService.Server(Port, serviceKeys.Length > 0 ? serviceKeys : new[] { ServiceKey });
+            Service.Start();
+
+            DocumentPath = Path.Combine(Folder, "dokument.docx");
+            if (document != null)
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, document), DocumentPath);
+            Ui.Run(() =>
+            {
+                Word = new Word.Application();
+                if (document != null)
+                    Word.Documents.Open(DocumentPath);
+                AddIn = new ThisAddIn(Word);
+                Ribbon = new RibbonUI(AddIn.Load());
+            });
+            // Tests of what lies behind the terms and licence checks start there by setting the
+            // state, as an accepted and licensed add-in has it.
+            if (licensed)
+                Globals.isActivated = true;
+        }
+
+        public string Folder { get; }
+        public string Jalvobex => Path.Combine(Folder, "Jalvobex");
+        public int Port { get; }
+        public string DocumentPath { get; }
+        public LanguageService.Server Service { get; }
+        public Word.Application Word { get; private set; }
+        public ThisAddIn AddIn { get; private set; }
+        public RibbonUI Ribbon { get; private set; }
+        public ThisAddInGlobals Globals => AddIn.thisAddInGlobals;
+
+        /// <summary>Clicks the ribbon control as Office does; returns while a dialog it opens is up.</summary>
+        public void Click(string id) => Ui.Post(() => Ribbon.Click(id));
+
+        /// <summary>The paragraphs of the active document, without their paragraph marks.</summary>
+        public string[] Paragraphs() => Ui.Get(() => Word.ActiveDocument.Paragraphs.Select(p => p.Range.Text.TrimEnd('\r')).ToArray());
+
+        public void Select(int paragraph) => Ui.Run(() => Word.ActiveDocument.Paragraphs[paragraph].Range.Select());
+
+        public void Dispose()
+        {
+            Ui.CloseAll();
+            Ui.Run(() => AddIn.Unload());
+            Service.Stop();
+        }
+    }
+}
