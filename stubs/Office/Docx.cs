@@ -1,6 +1,7 @@
 // Part of the Word stand-in: reads and writes the minimal .docx that it saves — the paragraphs
-// of word/document.xml with their runs (text, tabs, line breaks) and hyperlinks, whose addresses
-// stand in word/_rels/document.xml.rels. Everything else in a file that is read is passed over.
+// of word/document.xml with their runs (text, tabs, line breaks, and pictures, which Word's text
+// shows as '\u0001') and hyperlinks, whose addresses stand in word/_rels/document.xml.rels.
+// Everything else in a file that is read is passed over.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -71,6 +72,8 @@ namespace Microsoft.Office.Interop.Word
                             text.Append('\t');
                         else if (e.Name == W + "br" || e.Name == W + "cr")
                             text.Append('\v');
+                        else if (e.Name == W + "drawing")
+                            text.Append('\u0001');
                         else if (e.Name == W + "hyperlink")
                         {
                             int start = text.Length;
@@ -151,7 +154,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        /// <summary>One run: '\t' becomes a tab, '\v' a line break, the rest text that keeps its spaces.</summary>
+        /// <summary>One run: '\t' becomes a tab, '\v' a line break, '\u0001' a picture, the rest text that keeps its spaces.</summary>
         private static XElement Run(string text)
         {
             var run = new XElement(W + "r");
@@ -164,10 +167,10 @@ namespace Microsoft.Office.Interop.Word
             }
             foreach (var c in text)
             {
-                if (c == '\t' || c == '\v')
+                if (c == '\t' || c == '\v' || c == '\u0001')
                 {
                     Flush();
-                    run.Add(new XElement(W + (c == '\t' ? "tab" : "br")));
+                    run.Add(new XElement(W + (c == '\t' ? "tab" : c == '\v' ? "br" : "drawing")));
                 }
                 else
                     piece.Append(c);

@@ -264,9 +264,9 @@ namespace MelnoRel.Ribbon
                 }
 
                 int nls = 0;
-                if (NNtext.Length > s)
+                if (NNtext.Length > n)
                 {
-                    start = NNtext.IndexOfAny(seperatorChars, s);
+                    start = NNtext.IndexOfAny(seperatorChars, n);
                     nls = start - n + 1;
                 }
                 else
@@ -281,7 +281,7 @@ namespace MelnoRel.Ribbon
                     break;
                 }
                 line = NNtext.Substring(n, nls);
-                nb.Add(cl + line);
+                nb.Add(cl + line.TrimStart(' ', '\v'));
                 s = ct + 1;
                 n = start + 1;
             }
