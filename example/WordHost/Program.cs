@@ -20,6 +20,9 @@ namespace WordHost
         [STAThread]
         public static void Main(string[] args)
         {
+            // Word's thread has no SynchronizationContext, and no window opened in a call (such
+            // as Mono's managed file dialog) puts one there.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             var word = new Word.Application();
             if (args.Length > 0)
                 word.Documents.Open(args[0]);

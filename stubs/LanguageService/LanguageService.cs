@@ -6,8 +6,8 @@
 //   POST /translateWord?stilmal=..  with the multipart field "file" (.docx, .xlsx or .pptx)
 //     answers the same file with its text translated.
 // The keys it accepts come from its command line: a request that brings a key (key=, or
-// x-api-key) must bring one of them; one that brings none is served only when no key is given.
-// Else it answers 403 with {"status","code","message","explanation"}. The client ends every q
+// x-api-key) must bring one of them, else it is answered 403 with
+// {"status","code","message","explanation"}; one that brings none is served. The client ends every q
 // with the marker line "\n*", which is dropped. Translation itself is not rebuilt: words go
 // through the small word list ordliste.txt, and all else (spacing, punctuation, line breaks,
 // '\v') passes through.
@@ -76,10 +76,10 @@ namespace LanguageService
             try
             {
                 var key = request.QueryString["key"] ?? request.Headers["x-api-key"];
-                if (key == null ? keys.Length > 0 : !keys.Contains(key))
+                if (key != null && !keys.Contains(key))
                 {
                     Answer(response, 403, Json(new { status = "Forbidden", code = 403, message = "Invalid key",
-                        explanation = "The key is missing or is not one this service accepts." }));
+                        explanation = "The key is not one this service accepts." }));
                     return;
                 }
                 var stilmal = request.QueryString["stilmal"];

@@ -32,8 +32,20 @@ namespace AldaRia.Tests
         {
             var ready = new ManualResetEventSlim();
             Control created = null;
-            var thread = new Thread(() =>
+            Thread thread = null;
+            // The UI thread leaves its message loop before the process ends, and before
+            // System.Drawing (which registers later) collects what is left at exit.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
             {
+                CloseAll();
+                anchor.Invoke(new Action(Application.ExitThread));
+                thread.Join(5000);
+            };
+            thread = new Thread(() =>
+            {
+                // Word's thread has no SynchronizationContext, and no window opened in a call
+                // (such as Mono's managed file dialog) puts one there.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
                 Application.ThreadException += (s, e) => { lock (failures) failures.Add(e.Exception); };
                 created = new Control();
                 created.CreateControl();
@@ -72,8 +84,11 @@ namespace AldaRia.Tests
 
         public static void Run(Action action) => anchor.Invoke(action);
 
-        /// <summary>Waits until probe gives true, failing the test with what the UI threw.</summary>
-        public static void Until(Func<bool> probe, string what, int seconds = 30)
+        /// <summary>
+        /// Waits until probe, run on the UI thread (or on the test's own when onUi is false, for
+        /// a UI thread that waits itself), gives true; fails the test with what the UI threw.
+        /// </summary>
+        public static void Until(Func<bool> probe, string what, int seconds = 30, bool onUi = true)
         {
             var end = DateTime.Now.AddSeconds(seconds);
             while (true)
@@ -85,7 +100,7 @@ namespace AldaRia.Tests
                         failures.Clear();
                         throw new Exception("The UI failed while waiting for " + what, e);
                     }
-                if (Get(probe))
+                if (onUi ? Get(probe) : probe())
                     return;
                 if (DateTime.Now > end)
                     throw new TimeoutException("Waited in vain for " + what);
@@ -93,14 +108,26 @@ namespace AldaRia.Tests
             }
         }
 
-        public static List<Form> OpenForms() => Get(() => Application.OpenForms.Cast<Form>().ToList());
+        /// <summary>The open windows, read from the test's thread: a dialog may be up on any thread.</summary>
+        public static List<Form> OpenForms()
+        {
+            while (true)
+                try
+                {
+                    return Application.OpenForms.Cast<Form>().ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                    // A window opened or closed while they were counted.
+                }
+        }
 
         /// <summary>The open, visible window of type T (which Text matches head, when given).</summary>
         public static T Dialog<T>(string head = null) where T : Form
         {
             T found = null;
-            Until(() => (found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (head == null || f.Text == head))) != null,
-                typeof(T).Name + " " + head);
+            Until(() => (found = OpenForms().OfType<T>().FirstOrDefault(f => f.Visible && (head == null || f.Text == head))) != null,
+                typeof(T).Name + " " + head, onUi: false);
             return found;
         }
 
@@ -210,10 +237,25 @@ namespace AldaRia.Tests
 
         public void Select(int paragraph) => Ui.Run(() => Word.ActiveDocument.Paragraphs[paragraph].Range.Select());
 
+        /// <summary>Closes what the test left open, until the UI thread is free to stop the add-in.</summary>
         public void Dispose()
         {
+            var stopped = new ManualResetEventSlim();
+            Ui.Post(() =>
+            {
+                AddIn.Unload();
+                stopped.Set();
+            });
+            do
+                Ui.CloseAll();
+            while (!stopped.Wait(200));
+            for (int i = 0; i < 50 && Ui.OpenForms().Any(f => f.Visible); i++)
+            {
+                Ui.CloseAll();
+                Thread.Sleep(100);
+            }
+            // What the windows threw while closing belongs to no test.
             Ui.CloseAll();
-            Ui.Run(() => AddIn.Unload());
             Service.Stop();
         }
     }

@@ -322,7 +322,7 @@ namespace MelnoRel.Utils
 
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             handler.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
-            HttpContent streamContent = new StreamContent(File.Open(filename, FileMode.Open, FileAccess.Read));
+            HttpContent streamContent = new StreamContent(File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read));
             HttpResponseMessage response = null;
             client = new HttpClient();
             MultipartFormDataContent form = new MultipartFormDataContent();
