@@ -26,6 +26,9 @@ namespace AldaRia.Tests
     public static class Ui
     {
         private static Control anchor;
+
+        [System.Runtime.InteropServices.DllImport("libc")]
+        private static extern void _exit(int status);
         private static readonly List<Exception> failures = new List<Exception>();
 
         static Ui()
@@ -33,13 +36,16 @@ namespace AldaRia.Tests
             var ready = new ManualResetEventSlim();
             Control created = null;
             Thread thread = null;
-            // The UI thread leaves its message loop before the process ends, and before
-            // System.Drawing (which registers later) collects what is left at exit.
+            // At the end the UI thread leaves its message loop and the process ends at once:
+            // Mono would otherwise go on finalizing windows and drawing objects of other threads
+            // at exit, which now and then ends in a crash after every test has passed.
             AppDomain.CurrentDomain.ProcessExit += (s, e) =>
             {
                 CloseAll();
                 anchor.Invoke(new Action(Application.ExitThread));
                 thread.Join(5000);
+                Console.Out.Flush();
+                _exit(Environment.ExitCode);
             };
             thread = new Thread(() =>
             {
