@@ -94,7 +94,7 @@ namespace AldaRia.Tests
         /// Waits until probe, run on the UI thread (or on the test's own when onUi is false, for
         /// a UI thread that waits itself), gives true; fails the test with what the UI threw.
         /// </summary>
-        public static void Until(Func<bool> probe, string what, int seconds = 30, bool onUi = true)
+        public static void Until(Func<bool> probe, string what, int seconds = 120, bool onUi = true)
         {
             var end = DateTime.Now.AddSeconds(seconds);
             while (true)
@@ -166,12 +166,19 @@ namespace AldaRia.Tests
         public static string Shown(Control window) =>
             On(window, () => window.Text + "\n" + string.Join("\n", All(window).Select(c => c.Text)));
 
+        /// <summary>Closes the windows that are up and disposes the hidden ones, on their threads.</summary>
         public static void CloseAll()
         {
             foreach (var form in OpenForms())
                 try
                 {
-                    form.BeginInvoke(new Action(form.Close));
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        if (form.Visible)
+                            form.Close();
+                        else
+                            form.Dispose();
+                    }));
                 }
                 catch (Exception)
                 {

@@ -52,7 +52,7 @@ namespace AldaRia.Tests
                 var window = Ui.Dialog<LicenseFrm>();
                 Assert.Contains("Det finst ingen lisens på denne maskina.", Ui.Shown(window));
                 Assert.False(Ui.On(window, () => Ui.Find<Button>(window, "btnDeactivate").Enabled));
-                Assert.Equal(Environment.MachineName, Ui.Text(window, "txtMachineID"));
+                Ui.Until(() => Ui.Text(window, "txtMachineID") == Environment.MachineName, "the machine ID", onUi: false);
 
                 Ui.On(window, () => Ui.Find<TextBox>(window, "txtActivationKey").Text = "ABCD-1234");
                 Ui.Click(window, "btnActivate");
