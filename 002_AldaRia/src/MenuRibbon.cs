@@ -138,7 +138,7 @@ namespace AldaRia
             string addText = thisfilename.Replace(".docx", "");
 
             string translatedFilename = addText + "-" + DateTime.Now.ToString("yyyyMMdd-HH.mm.ss") + ".docx";
-            object filename = translatedFilename;
+            object filename = Path.Combine(application.ActiveDocument.Path, translatedFilename);
             // Saving under the new name first makes every following change land in the copy,
             // leaving the original file on disk as it was. For example, Rapport.docx becomes
             // Rapport-<yyyyMMdd-HH.mm.ss>.docx in the form of the format string.
@@ -350,21 +350,26 @@ namespace AldaRia
             addIn.thisAddInGlobals.activeOversettPane.setAuto(true);
 
             var j = paragraphs.Count;
-            // The count is read again on every pass because translating a paragraph can change how
-            // many paragraphs the document has.
-            for (int i = 1; i <= paragraphs.Count; i++)
+            try
             {
-                // Paragraphs whose text myIdentifyIllegalChars flags are left untranslated.
-                if (!addIn.textUtils.myIdentifyIllegalChars(paragraphs[i].Range.Text))
+                // The count is read again on every pass because translating a paragraph can change how
+                // many paragraphs the document has.
+                for (int i = 1; i <= paragraphs.Count; i++)
                 {
-                    await addIn.contextUtils.Oversett(paragraphs[i].Range, application);
+                    // Paragraphs whose text myIdentifyIllegalChars flags are left untranslated.
+                    if (!addIn.textUtils.myIdentifyIllegalChars(paragraphs[i].Range.Text))
+                    {
+                        await addIn.contextUtils.Oversett(paragraphs[i].Range, application);
+                    }
                 }
             }
+            finally
+            {
+                startEndUndoRecord(this.application, false);
 
-            startEndUndoRecord(this.application, false);
-
-            addIn.thisAddInGlobals.activeOversettPane.setAuto(false);
-            application.System.Cursor = Microsoft.Office.Interop.Word.WdCursorType.wdCursorNormal;
+                addIn.thisAddInGlobals.activeOversettPane.setAuto(false);
+                application.System.Cursor = Microsoft.Office.Interop.Word.WdCursorType.wdCursorNormal;
+            }
         }
         #endregion
         #region Innstillinger

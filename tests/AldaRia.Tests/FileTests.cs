@@ -39,6 +39,18 @@ namespace AldaRia.Tests
         }
 
         [Fact]
+        public void CurrentDocument_DoesNotHangUnderTheUiThreadsSynchronizationContext()
+        {
+            using (var s = new Session())
+            {
+                s.Click("btnOmsetLagraDokument", uiContext: true);
+                var box = Ui.Dialog<MsgBoxz>("Omsetjing");
+                Assert.Contains("Omsetjinga til Moderat nynorsk er ferdig.", Ui.Shown(box));
+                Assert.Equal(Translated, s.Paragraphs());
+            }
+        }
+
+        [Fact]
         public void CurrentDocument_WantsASavedDocument()
         {
             using (var s = new Session())
@@ -63,7 +75,7 @@ namespace AldaRia.Tests
         }
 
         [Fact]
-        public void CurrentDocument_ShowsTheServiceRefusalAndOpensNothing()
+        public void CurrentDocument_ShowsTheServiceRefusalAndOpensTheDocumentAgain()
         {
             using (var s = new Session(serviceKeys: "ANOTHER_KEY"))
             {
@@ -72,7 +84,9 @@ namespace AldaRia.Tests
                 var box = Ui.Dialog<MsgBoxz>("Feil frå språktenesta");
                 Assert.Contains("'Forbidden'", Ui.Shown(box));
                 Ui.Click(box, "btnOK");
-                Ui.Until(() => s.Word.Documents.Count == 0, "the document to stay closed");
+                Ui.Until(() => s.Word.Documents.Count == 1, "the document to open again");
+                Assert.Equal(s.DocumentPath, Ui.Get(() => s.Word.ActiveDocument.FullName));
+                Assert.Equal("Velkommen til språktenesta.", s.Paragraphs()[0]);
             }
         }
 

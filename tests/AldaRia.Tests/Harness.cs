@@ -64,13 +64,16 @@ namespace AldaRia.Tests
             anchor = created;
         }
 
-        /// <summary>Starts the action on the UI thread and returns at once.</summary>
-        public static void Post(Action action)
+        /// <summary>
+        /// Starts the action on the UI thread and returns at once; with uiContext, under the UI
+        /// thread's SynchronizationContext, as a host that installs one calls.
+        /// </summary>
+        public static void Post(Action action, bool uiContext = false)
         {
             anchor.BeginInvoke(new Action(() =>
             {
                 var context = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(null);
+                SynchronizationContext.SetSynchronizationContext(uiContext ? new WindowsFormsSynchronizationContext() : null);
                 try
                 {
                     action();
@@ -201,10 +204,7 @@ namespace AldaRia.Tests
             Folder = Path.Combine(Path.GetTempPath(), "aldaria-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("APPDATA", Folder);
             Directory.CreateDirectory(Path.Combine(Folder, "Jalvobex"));
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            Port = FreePort();
             // The first start writes config.json; it is then pointed at this machine.
             var config = new ConfigStatic(Path.Combine(Folder, "Jalvobex", "config.json"));
             config.configDataStatic.host = "http://127.0.0.1";
@@ -232,6 +232,15 @@ namespace AldaRia.Tests
                 Globals.isActivated = true;
         }
 
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
         public string Folder { get; }
         public string Jalvobex => Path.Combine(Folder, "Jalvobex");
         public int Port { get; }
@@ -243,7 +252,7 @@ namespace AldaRia.Tests
         public ThisAddInGlobals Globals => AddIn.thisAddInGlobals;
 
         /// <summary>Clicks the ribbon control as Office does; returns while a dialog it opens is up.</summary>
-        public void Click(string id) => Ui.Post(() => Ribbon.Click(id));
+        public void Click(string id, bool uiContext = false) => Ui.Post(() => Ribbon.Click(id), uiContext);
 
         /// <summary>The paragraphs of the active document, without their paragraph marks.</summary>
         public string[] Paragraphs() => Ui.Get(() => Word.ActiveDocument.Paragraphs.Select(p => p.Range.Text.TrimEnd('\r')).ToArray());
@@ -271,5 +280,50 @@ namespace AldaRia.Tests
             Ui.CloseAll();
             Service.Stop();
         }
+    }
+
+    /// <summary>
+    /// A gateway in front of the language-service stand-in, on a free port of this machine: it
+    /// passes each request on, but answers one whose text errorPage gives a page for with that
+    /// page, as a gateway's error.
+    /// </summary>
+    public sealed class Gateway : IDisposable
+    {
+        private readonly HttpListener listener = new HttpListener();
+
+        public Gateway(int servicePort, Func<string, string> errorPage)
+        {
+            Port = Session.FreePort();
+            listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                    try
+                    {
+                        var context = listener.GetContext();
+                        var page = errorPage(context.Request.QueryString["q"]);
+                        byte[] body;
+                        if (page == null)
+                            using (var client = new WebClient())
+                                body = client.DownloadData($"http://127.0.0.1:{servicePort}{context.Request.Url.PathAndQuery}");
+                        else
+                        {
+                            context.Response.StatusCode = 502;
+                            body = System.Text.Encoding.UTF8.GetBytes(page);
+                        }
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                    catch (Exception)
+                    {
+                        // Dispose closed the listener.
+                    }
+            }) { IsBackground = true }.Start();
+        }
+
+        public int Port { get; }
+
+        public void Dispose() => listener.Close();
     }
 }

@@ -69,7 +69,7 @@ namespace AldaRia.Tests
         }
 
         [Fact]
-        public void Settings_AnAvailableVariantHoldingAnActiveOneCountsAsActive()
+        public void Settings_AnAvailableVariantHoldingAnActiveOneStaysAvailable()
         {
             using (var s = new Session())
             {
@@ -79,8 +79,8 @@ namespace AldaRia.Tests
                 config.configDataStatic.currentspraakmaal = "Nynorsk";
                 config.saveConfig();
                 var form = Open(s);
-                Assert.Equal(new[] { "Nynorsk - Standard", "Nynorsk ekstra" }, Rows(form, "listBox2"));
-                Assert.Equal(new[] { "Anna" }, Rows(form, "listBox1"));
+                Assert.Equal(new[] { "Nynorsk - Standard" }, Rows(form, "listBox2"));
+                Assert.Equal(new[] { "Nynorsk ekstra", "Anna" }, Rows(form, "listBox1"));
             }
         }
 

@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using MelnoRel.Data;
 using MelnoRel.Ribbon;
+using MelnoRel.Utils;
 using Xunit;
 
 namespace AldaRia.Tests
@@ -79,6 +81,26 @@ namespace AldaRia.Tests
         }
 
         [Fact]
+        public void ApproveButton_AFailedReplacementStillEndsTheUndoRecordAndDrawsAgain()
+        {
+            using (var s = new Session())
+            {
+                var pane = Translate(s, 4);
+                // The text is deleted from the document while its translation waits for approval.
+                Ui.Run(() => s.Word.ActiveDocument.Range(s.Word.ActiveDocument.Paragraphs[2].Range.Start, s.Word.ActiveDocument.Content.End - 1).Text = "");
+                var button = Ui.Find<Button>(pane, "btnOversett");
+                Assert.ThrowsAny<Exception>(() => Ui.On(pane, () =>
+                {
+                    Ui.MouseEnter(button);
+                    button.PerformClick();
+                }));
+                Assert.True(Ui.Get(() => s.Word.ScreenUpdating));
+                Assert.False(Ui.Get(() => s.Word.UndoRecord.IsRecordingCustomRecord));
+                Assert.False(Ui.Get(() => s.AddIn._oversett_called));
+            }
+        }
+
+        [Fact]
         public void ApproveButton_WarnsWhenTheSentenceCountChanged()
         {
             using (var s = new Session())
@@ -151,6 +173,39 @@ namespace AldaRia.Tests
                 var box = Ui.Dialog<MsgBoxz>("Feil frå språktenesta");
                 Assert.Contains("'Invalid key'", Ui.Shown(box));
                 Assert.Equal(Paragraph2, s.Paragraphs()[1]);
+            }
+        }
+
+        [Fact]
+        public void NoAnswerForALink_TheLinkKeepsItsOwnText()
+        {
+            using (var s = new Session())
+            using (var gateway = new Gateway(s.Port, q => q.StartsWith("nettsiden") ? "<html><body>502 Bad Gateway</body></html>" : null))
+            {
+                Ui.Run(() => s.Globals.configStatic.configDataStatic.port = gateway.Port.ToString());
+                s.Select(3);
+                s.Click("ContextMenuText");
+                Ui.Click(Ui.Dialog<MsgBoxz>("Inkje samband"), "btnOK");
+
+                // Within two minutes of the message the translation goes on past the piece.
+                var pane = Translate(s, 3);
+                Ui.Click(pane, "btnOversett");
+                Ui.Until(() => s.Paragraphs()[2] == "Kva gjer du no? Les meir på nettsiden viss du vil.", "the translation in the document");
+            }
+        }
+
+        [Fact]
+        public void ServiceRequest_AnErrorPageOrAnEmptyBodyIsAServiceError()
+        {
+            using (var s = new Session(document: null))
+            using (var gateway = new Gateway(s.Port, q => q.StartsWith("Tom") ? "" : "<html><body>502 Bad Gateway</body></html>"))
+            {
+                foreach (var text in new[] { "Tom\n", "Side\n" })
+                {
+                    var request = new TranslateRequest { host = "http://127.0.0.1", port = gateway.Port.ToString(), spraakmaal = "Moderat nynorsk", text = text };
+                    new HttpsWebRequest(Serilog.Core.Logger.None).NDApyRequest(request, s.Globals.configStatic, s.Globals.settings.settingsData).Wait();
+                    Assert.Null(request.respJson);
+                }
             }
         }
 

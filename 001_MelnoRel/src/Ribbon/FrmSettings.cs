@@ -216,11 +216,10 @@ namespace MelnoRel.Ribbon
             
             foreach (var s in spAvail)
             {
-                // An available entry counts as active when it contains any active entry as a
-                // substring, not only on an exact match. With "ab" active, both "ab" and "abc"
-                // land in the active list. Active entries missing from spAvail are never shown but
+                // An available entry counts as active only on an exact match: with "ab" active,
+                // "abc" stays available. Active entries missing from spAvail are never shown but
                 // stay in spActive and are saved.
-                if (spActive.Any(s.Contains))
+                if (spActive.Contains(s))
                 { 
                     string tlf2 = s == def ? " - Standard": "";
 
@@ -359,12 +358,12 @@ namespace MelnoRel.Ribbon
         private void btnVilkaar_Click(object sender, EventArgs e)
         {
 
-            var formAbout = new About(thisAddInGlobals)
+            using (var formAbout = new About(thisAddInGlobals)
                                 {
                                     StartPosition = FormStartPosition.CenterParent,
                                     Enabled = true
-                                };
-            formAbout.ShowDialog();
+                                })
+                formAbout.ShowDialog();
 
         }
 

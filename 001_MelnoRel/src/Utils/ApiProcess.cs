@@ -50,9 +50,10 @@ namespace MelnoRel.Utils {
                     await webReq.NDApyRequest(trReq, thisAddInGlobals.configStatic, thisAddInGlobals.settings.settingsData);
                 }
                 catch (Exception e) {
-                    // The exception is logged and swallowed; respJson keeps whatever NDApyRequest
-                    // set, possibly nothing.
+                    // The exception is logged and the host marked down, so the next request checks
+                    // it again; respJson keeps whatever NDApyRequest set, possibly nothing.
                     thisAddInGlobals.logger.Error("TranslateRequestNNAsync" + e.Message);
+                    thisAddInGlobals.hostIsUp = hostUp = false;
                 }
                 return trReq;
             }

@@ -183,7 +183,23 @@ namespace MelnoRel.Utils
 
                     }
                 }
-                else return false;
+                else
+                {
+                    // Nothing came back: the document closed for the upload is opened again.
+                    switch (appModeExt)
+                    {
+                        case ".docx":
+                            wordApplication.Documents.Open(filenameOrig);
+                            break;
+                        case ".xlsx":
+                            excelApplication.Workbooks.Open(filenameOrig);
+                            break;
+                        case ".pptx":
+                            powerApplication.Presentations.Open(filenameOrig, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+                            break;
+                    }
+                    return false;
+                }
             }
             catch (Exception exception)
             {
@@ -199,6 +215,7 @@ namespace MelnoRel.Utils
                 SetCursor(Cursors.Default.Handle);
                 this.thisAddInGlobals.mbox.setGenneralTexts(errText);
                 this.thisAddInGlobals.mbox.ShowDialog();
+                return false;
             }
 
 
@@ -210,13 +227,15 @@ namespace MelnoRel.Utils
         {
             try
             {
-                System.Net.NetworkInformation.Ping myPing = new System.Net.NetworkInformation.Ping();
-                String host = new Uri(thisAddInGlobals.configStatic.configDataStatic.host).Host;
-                byte[] buffer = new byte[32];
-                int timeout = 1000;
-                PingOptions pingOptions = new PingOptions();
-                PingReply reply = myPing.Send(host, timeout, buffer, pingOptions);
-                return (reply.Status == IPStatus.Success);
+                using (System.Net.NetworkInformation.Ping myPing = new System.Net.NetworkInformation.Ping())
+                {
+                    String host = new Uri(thisAddInGlobals.configStatic.configDataStatic.host).Host;
+                    byte[] buffer = new byte[32];
+                    int timeout = 1000;
+                    PingOptions pingOptions = new PingOptions();
+                    PingReply reply = myPing.Send(host, timeout, buffer, pingOptions);
+                    return (reply.Status == IPStatus.Success);
+                }
             }
             catch (Exception ex)
             {
@@ -347,11 +366,11 @@ namespace MelnoRel.Utils
                         },
                         Content = form
                     };
-                    response = await client.SendAsync(httprequest);
+                    response = await client.SendAsync(httprequest).ConfigureAwait(false);
                 }
                 else
                 {
-                    response = await client.PostAsync(url, form);
+                    response = await client.PostAsync(url, form).ConfigureAwait(false);
                 }
 
 
@@ -382,7 +401,7 @@ namespace MelnoRel.Utils
                 return null;
             }
 
-            var viewModel = await response.Content.ReadAsStreamAsync();
+            var viewModel = await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
             return viewModel;
 
         }

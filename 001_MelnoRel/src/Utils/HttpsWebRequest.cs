@@ -63,10 +63,10 @@ namespace MelnoRel.Utils {
                 string responseData = Encoding.UTF8.GetString(contents, 0, contents.Length);
                 var apyTranslated = JsonConvert.DeserializeObject<ApyTranslated>(responseData);
                 // A missing responseData means an error body, which is read again as a
-                // ResponseStatus.
-                if (apyTranslated.responseData is null) {
+                // ResponseStatus; an empty body gives an empty one.
+                if (apyTranslated?.responseData is null) {
 
-                    var responseStatus = JsonConvert.DeserializeObject<ResponseStatus>(responseData);
+                    var responseStatus = JsonConvert.DeserializeObject<ResponseStatus>(responseData) ?? new ResponseStatus();
                     _logger.Error("NDApyRequest Error:" + "\n\tmessage:" + responseStatus.message
                         + "\n\tcode:" + responseStatus.code);
                     _logger.Error("\tstatus:" + responseStatus.status
@@ -87,6 +87,10 @@ namespace MelnoRel.Utils {
             }
             catch (HttpRequestException httpe) {
                 _logger.Error("NDApyRequest exception:\nError: Message :{0} ", httpe.Message);
+            }
+            catch (JsonException jsone) {
+                // A body that is not JSON, such as a gateway's error page, is a service error.
+                _logger.Error("NDApyRequest exception:\nError: Message :{0} ", jsone.Message);
             }
         }
 

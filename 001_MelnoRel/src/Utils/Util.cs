@@ -138,12 +138,14 @@ namespace MelnoRel.Utils
 
             try
             {
-                System.Net.NetworkInformation.Ping myPing = new System.Net.NetworkInformation.Ping();
-                byte[] buffer = new byte[32];
-                int timeout = 1000;
-                PingOptions pingOptions = new PingOptions();
-                PingReply reply = myPing.Send(tmp, timeout, buffer, pingOptions);
-                return (reply.Status == IPStatus.Success);
+                using (System.Net.NetworkInformation.Ping myPing = new System.Net.NetworkInformation.Ping())
+                {
+                    byte[] buffer = new byte[32];
+                    int timeout = 1000;
+                    PingOptions pingOptions = new PingOptions();
+                    PingReply reply = myPing.Send(tmp, timeout, buffer, pingOptions);
+                    return (reply.Status == IPStatus.Success);
+                }
             }
             catch (Exception ex)
             {

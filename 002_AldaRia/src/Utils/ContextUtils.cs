@@ -92,6 +92,8 @@ namespace AldaRia.Utils
                                 resultText += rangeText;
                             } else {
                                 addIn.thisAddInGlobals.logger.Warning("Oversett responce is null");
+                                // A piece with no answer keeps its own text.
+                                resp = tal[i].nb_sentence;
                                 if (Util.showNoResponseFromApy(addIn.thisAddInGlobals) == true)
                                 {
                                     // Stopping here leaves selectEnabled unchanged and skips both
@@ -135,35 +137,49 @@ namespace AldaRia.Utils
         public void changeText(String resultText)
         {
             addIn._oversett_called = true;
-
-            if (currentrange != null && currentrange.Text != null)
+            try
             {
-                if (appl != null)
+                if (currentrange != null && currentrange.Text != null)
                 {
-                    appl.ScreenUpdating = false;
-                    // Everything between StartCustomRecord and EndCustomRecord becomes a single
-                    // undo step. Its label is the first 10 characters of resultText plus "...", or
-                    // the whole text if shorter, so "abc" gives "abc...".
-                    appl.UndoRecord.StartCustomRecord(resultText.Substring(0, resultText.Length < 10 ? resultText.Length : 10) + "...");
-                }
+                    if (appl != null)
+                    {
+                        appl.ScreenUpdating = false;
+                        // Everything between StartCustomRecord and EndCustomRecord becomes a single
+                        // undo step. Its label is the first 10 characters of resultText plus "...", or
+                        // the whole text if shorter, so "abc" gives "abc...".
+                        appl.UndoRecord.StartCustomRecord(resultText.Substring(0, resultText.Length < 10 ? resultText.Length : 10) + "...");
+                    }
+                    try
+                    {
+                        textUtils.replaceSentencesWord(currentrange, requestTxt, resultText, glob_tal, cont_links);
 
-                textUtils.replaceSentencesWord(currentrange, requestTxt, resultText, glob_tal, cont_links);
-                
-                if (appl != null)
-                {
-                    currentrange.GrammarChecked = true;
-                    // Word uses -1 for True here, so proofing is turned off for the replaced text.
-                    currentrange.NoProofing = -1;
-                    // The range is collapsed to its end so the caret lands after the new text.
-                    currentrange.Start = currentrange.End;
-                    currentrange.Select();
-                    appl.UndoRecord.EndCustomRecord();
-                    appl.ScreenUpdating = true;
+                        if (appl != null)
+                        {
+                            currentrange.GrammarChecked = true;
+                            // Word uses -1 for True here, so proofing is turned off for the replaced text.
+                            currentrange.NoProofing = -1;
+                            // The range is collapsed to its end so the caret lands after the new text.
+                            currentrange.Start = currentrange.End;
+                            currentrange.Select();
+                        }
+                    }
+                    finally
+                    {
+                        // A failed replacement still ends the undo record and turns drawing back on.
+                        if (appl != null)
+                        {
+                            appl.UndoRecord.EndCustomRecord();
+                            appl.ScreenUpdating = true;
+                        }
+                    }
+
+                    addIn.resetSelected();
                 }
-               
-                addIn.resetSelected();
             }
-            addIn._oversett_called = false;
+            finally
+            {
+                addIn._oversett_called = false;
+            }
         }
     }
 }
