@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using AldaRia.Properties;
-using WorForms = System.Windows.Forms;
 using System.Drawing;
 using MelnoRel.Ribbon;
 
@@ -107,7 +106,7 @@ namespace AldaRia
 
             // The panel is hidden and its label refreshed before the whole document is translated.
             addIn.thisAddInGlobals.activeCustomTaskPane.Visible = false;
-            addIn.nnMenureq.visSkjulInvalidategetLabel();
+            addIn.menuRibbon.visSkjulInvalidategetLabel();
 
             var pages = Globals.ThisAddIn.Application.ActiveDocument.Content.get_Information(Microsoft.Office.Interop.Word.WdInformation.wdNumberOfPagesInDocument);
             // Documents longer than the configured page limit are refused before anything is saved
@@ -231,11 +230,11 @@ namespace AldaRia
         }
         public string visSkjulInvalidategetLabel()
         {
-            string x = (addIn.thisAddInGlobals.activeCustomTaskPane != null && addIn.thisAddInGlobals.activeCustomTaskPane.Visible) ? "Skjul redigering" : "Vis redigering";
+            string label = (addIn.thisAddInGlobals.activeCustomTaskPane != null && addIn.thisAddInGlobals.activeCustomTaskPane.Visible) ? "Skjul redigering" : "Vis redigering";
             // The returned text uses activeCustomTaskPane.Visible, while the label callback reads
             // activeOversettPane.Visible.
             ribbon.InvalidateControl("btnVisSkjulRedigering");
-            return x;
+            return label;
         }
 
         public void invalidateContextMenues()
@@ -382,7 +381,7 @@ namespace AldaRia
             addIn.thisAddInGlobals.activeCustomTaskPane.Visible = false;
 
             FrmSettings frmSettings = new FrmSettings(addIn.thisAddInGlobals);
-            frmSettings.StartPosition = WorForms.FormStartPosition.CenterParent;
+            frmSettings.StartPosition = FormStartPosition.CenterParent;
             frmSettings.ShowDialog();
         }
 

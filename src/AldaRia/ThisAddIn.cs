@@ -21,7 +21,7 @@ namespace AldaRia
     {
         public ThisAddInGlobals thisAddInGlobals { get; set; }
         public HttpsFileRequest httpsFileRequest { get; set; }
-        public MenuRibbon nnMenureq { get; set; }
+        public MenuRibbon menuRibbon { get; set; }
         public ContextUtils contextUtils { get; set; }
         public TextUtils textUtils { get; set; }
         public ApiProcess apiProcess { get; set; }
@@ -59,7 +59,7 @@ namespace AldaRia
             contextUtils = new ContextUtils(this, logger, textUtils);
             contextUtils.setApplication(Application);
             httpsFileRequest = new HttpsFileRequest(thisAddInGlobals, Application, null, null, apiProcess);
-            nnMenureq.SetApplication(Application);
+            menuRibbon.SetApplication(Application);
 
             var pane = new OversettPaneControl(thisAddInGlobals);
             pane.setTexts();
@@ -86,8 +86,8 @@ namespace AldaRia
 
         protected override IRibbonExtensibility CreateRibbonExtensibilityObject()
         {
-            nnMenureq = new MenuRibbon(this);
-            return nnMenureq;
+            menuRibbon = new MenuRibbon(this);
+            return menuRibbon;
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace AldaRia
         /// <summary>The language variant changed in the pane: the ribbon draws its menus again.</summary>
         public void updateStatus()
         {
-            nnMenureq.invalidateContextMenues();
+            menuRibbon.invalidateContextMenues();
         }
 
         /// <summary>The translation is written: nothing is waiting for approval any more.</summary>

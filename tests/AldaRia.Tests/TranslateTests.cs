@@ -215,7 +215,7 @@ namespace AldaRia.Tests
             using (var s = new Session())
             {
                 s.Select(2);
-                Ui.Post(() => s.AddIn.nnMenureq.hotKey(s.Globals.activeOversettPane));
+                Ui.Post(() => s.AddIn.menuRibbon.hotKey(s.Globals.activeOversettPane));
                 Ui.Until(() => s.AddIn.contextUtils.requestTxt == Paragraph2 + "\r", "the translation");
                 Assert.StartsWith(Translated2, Ui.Text(s.Globals.activeOversettPane, "txtNynorsk"));
             }

@@ -221,12 +221,12 @@ namespace MelnoRel.Ribbon
                 // stay in spActive and are saved.
                 if (spActive.Contains(s))
                 { 
-                    string tlf2 = s == def ? " - Standard": "";
+                    string suffix = s == def ? " - Standard": "";
 
                     // The active list follows the order of spAvail, not spActive. "stilmal" keeps
                     // the bare name so handlers can map a row back. Only "show" carries the
                     // suffix, so "ab" as default shows as "ab - Standard".
-                    tableActive.Rows.Add(new object[] { s, tlf2, s + tlf2 });
+                    tableActive.Rows.Add(new object[] { s, suffix, s + suffix });
                 }
                 else
                 {
@@ -327,14 +327,14 @@ namespace MelnoRel.Ribbon
                 // The list is bound straight to the unsorted table, so the selected index is also
                 // the row index. The name comes from "stilmal" because the displayed text may
                 // carry the default suffix.
-                var tlf2 = (string) tableActive.Rows[listBox2.SelectedIndex]["stilmal"];
+                var name = (string) tableActive.Rows[listBox2.SelectedIndex]["stilmal"];
 
                 // Removing the default clears def, so OK refuses to save until another default is
                 // picked.
-                if (tlf2 == def)
+                if (name == def)
                     def = "";
 
-                spActive.Remove(tlf2);
+                spActive.Remove(name);
                 fillSprakmal();
             }
         }

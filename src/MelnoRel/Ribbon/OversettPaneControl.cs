@@ -236,20 +236,20 @@ namespace MelnoRel.Ribbon
         {
             char[] seperatorChars = ".!?:;".ToCharArray();
 
-            int start = 0;
-            int ct = 0;
+            int pieceEnd = 0;
+            int sentenceEnd = 0;
             int s = 0;
             int n = 0;
             string line = "";
-            List<string> nb = new List<string>();
+            List<string> pieces = new List<string>();
             List<string> nn = new List<string>();
 
             // Each pass takes one source sentence, ending with its separator, and the translated
             // piece that pairs with it; s walks the source and n walks the translation.
-            while ((ct = NBtext.IndexOfAny(seperatorChars, s)) >= 0)
+            while ((sentenceEnd = NBtext.IndexOfAny(seperatorChars, s)) >= 0)
             {
-                line = NBtext.Substring(s, ct - s + 1);
-                String cl = "";
+                line = NBtext.Substring(s, sentenceEnd - s + 1);
+                String leading = "";
                 nn.Add(line);
                 // At most the first 10 characters are checked. The loop always stops inside the
                 // line because the line ends with a separator, which is neither a space nor "\v".
@@ -259,42 +259,42 @@ namespace MelnoRel.Ribbon
                         break;
                     } else
                     {
-                        cl += line.Substring(i, 1);
+                        leading += line.Substring(i, 1);
                     }
                 }
 
-                int nls = 0;
+                int pieceLength = 0;
                 if (NNtext.Length > n)
                 {
-                    start = NNtext.IndexOfAny(seperatorChars, n);
-                    nls = start - n + 1;
+                    pieceEnd = NNtext.IndexOfAny(seperatorChars, n);
+                    pieceLength = pieceEnd - n + 1;
                 }
                 else
                 {
-                    start = NNtext.Length;
-                    nls = start - n;
+                    pieceEnd = NNtext.Length;
+                    pieceLength = pieceEnd - n;
                 }
                 // A negative length means no translated piece is left to pair with this sentence;
                 // the loop stops and the rest is handled below.
-                if (nls < 0)
+                if (pieceLength < 0)
                 {
                     break;
                 }
-                line = NNtext.Substring(n, nls);
-                nb.Add(cl + line.TrimStart(' ', '\v'));
-                s = ct + 1;
-                n = start + 1;
+                line = NNtext.Substring(n, pieceLength);
+                pieces.Add(leading + line.TrimStart(' ', '\v'));
+                s = sentenceEnd + 1;
+                n = pieceEnd + 1;
             }
             // Any translated text after the last matched separator is added unchanged, without
             // leading whitespace.
             if (n < NNtext.Length)
             {
-                nb.Add(NNtext.Substring(n));
+                pieces.Add(NNtext.Substring(n));
             }
             line = "";
-            if (nb.Count > 0)
+            if (pieces.Count > 0)
             {
-                foreach (string l in nb)
+                foreach (string l in pieces)
                 {
                     line += l;
                 }
@@ -571,9 +571,9 @@ namespace MelnoRel.Ribbon
                 // The two panes must split into the same number of pieces on the end-of-sentence
                 // pattern. A mismatch means sentences were added or removed during editing, and
                 // the button gets a warning.
-                string[] tmpStr_1 = txtBokmaal.Text.Split(thisAddInGlobals.settings.settingsData.char_end_of_sentence_pattern);
-                string[] tmpStr_2 = txtNynorsk.Text.Split(thisAddInGlobals.settings.settingsData.char_end_of_sentence_pattern);
-                if (tmpStr_1.Length != tmpStr_2.Length)
+                string[] nbSentences = txtBokmaal.Text.Split(thisAddInGlobals.settings.settingsData.char_end_of_sentence_pattern);
+                string[] nnSentences = txtNynorsk.Text.Split(thisAddInGlobals.settings.settingsData.char_end_of_sentence_pattern);
+                if (nbSentences.Length != nnSentences.Length)
                 {
                     toolTip1.Active = true;
                     toolTip1.SetToolTip(btnOversett, thisAddInGlobals.settings.settingsData.godkjendTekstFeil_1.Replace("\\r", "\r\n"));

@@ -154,14 +154,14 @@ namespace MelnoRel.Utils
 
             try
             {
-                Task<Stream> t11 = UploadAsync(url, filenameTmp);
+                Task<Stream> upload = UploadAsync(url, filenameTmp);
 
-                if (t11.Result != null)
+                if (upload.Result != null)
                 {
                     //Write result and save
 
                     Stream fileStream = File.Create(filenameDest);
-                    t11.Result.CopyTo(fileStream);
+                    upload.Result.CopyTo(fileStream);
                     fileStream.Close();
 
                     switch (appModeExt)
@@ -260,7 +260,7 @@ namespace MelnoRel.Utils
 
             DateTime t;
             string filenameDest, extension;
-            Task<Stream> t11;
+            Task<Stream> upload;
             using (OpenFileDialog fileDialog = new OpenFileDialog())
             {
                 fileDialog.Filter = this.appModeExt + "files (*." + this.appModeExt + ")|*" + this.appModeExt;
@@ -277,12 +277,12 @@ namespace MelnoRel.Utils
                     try
                     {
 
-                        t11 = UploadAsync(url, fileDialog.FileName);
-                        if (t11.Result != null)
+                        upload = UploadAsync(url, fileDialog.FileName);
+                        if (upload.Result != null)
                         {
                             using (Stream fileStream = File.Create(filenameDest))
                             {
-                                t11.Result.CopyTo(fileStream);
+                                upload.Result.CopyTo(fileStream);
                             }
 
                             extension = this.appModeExt;
@@ -401,8 +401,8 @@ namespace MelnoRel.Utils
                 return null;
             }
 
-            var viewModel = await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
-            return viewModel;
+            var stream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
+            return stream;
 
         }
 

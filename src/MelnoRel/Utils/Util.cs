@@ -71,13 +71,13 @@ namespace MelnoRel.Utils
 
         public static string EncryptString(string key, string plainText)
         {
-            byte[] ivvv = new byte[16];
+            byte[] iv = new byte[16];
             byte[] encrypted;
 
             using (Aes aesAlg = Aes.Create())
             {
                 aesAlg.Key = Encoding.UTF8.GetBytes(key);
-                aesAlg.IV = ivvv;
+                aesAlg.IV = iv;
 
                 // Create an encryptor to perform the stream transform.
                 ICryptoTransform encryptor = aesAlg.CreateEncryptor(aesAlg.Key, aesAlg.IV);
@@ -126,14 +126,14 @@ namespace MelnoRel.Utils
         {
             string aHost = thisAddInGlobals.configStatic.configDataStatic.host;
             int pos0 = aHost.IndexOf("//");
-            string tmp;
+            string hostForPing;
             if (pos0 > 0)
             {
-                tmp = aHost.Substring(pos0 + 2);
+                hostForPing = aHost.Substring(pos0 + 2);
             }
             else
             {
-                tmp = aHost;
+                hostForPing = aHost;
             }
 
             try
@@ -143,7 +143,7 @@ namespace MelnoRel.Utils
                     byte[] buffer = new byte[32];
                     int timeout = 1000;
                     PingOptions pingOptions = new PingOptions();
-                    PingReply reply = myPing.Send(tmp, timeout, buffer, pingOptions);
+                    PingReply reply = myPing.Send(hostForPing, timeout, buffer, pingOptions);
                     return (reply.Status == IPStatus.Success);
                 }
             }
