@@ -348,7 +348,6 @@ namespace AldaRia
 
             addIn.thisAddInGlobals.activeOversettPane.setAuto(true);
 
-            var j = paragraphs.Count;
             try
             {
                 // The count is read again on every pass because translating a paragraph can change how

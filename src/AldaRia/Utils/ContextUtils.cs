@@ -13,7 +13,6 @@ using MelnoRel.Utils;
 using MelnoRel.Ribbon;
 
 using Serilog;
-using Serilog.Core;
 using AldaRia.Properties;
 using MelnoRel.Data;
 
@@ -37,7 +36,6 @@ namespace AldaRia.Utils
             this.logger = logger;
             this.addIn = addIn;
             this.textUtils = textUtils;
-            this.appl = null;
         }
         public void setApplication(Application appl)
         {
@@ -94,7 +92,7 @@ namespace AldaRia.Utils
                                 addIn.thisAddInGlobals.logger.Warning("Oversett responce is null");
                                 // A piece with no answer keeps its own text.
                                 resp = tal[i].nb_sentence;
-                                if (Util.showNoResponseFromApy(addIn.thisAddInGlobals) == true)
+                                if (Util.showNoResponseFromApy(addIn.thisAddInGlobals))
                                 {
                                     // Stopping here leaves selectEnabled unchanged and skips both
                                     // the pane update and the replacement.

@@ -108,9 +108,7 @@ namespace MelnoRel.Ribbon
                 // not allowed in Windows file names.
                 docfilename = docfilename.Replace(".docx", "") + "-" + DateTime.Now.ToString("yyyyMMdd-HH.mm.ss") + ".docx";
 
-                string laText = string.Format(altText, docfilename);
-
-                labText.Text = laText;
+                labText.Text = string.Format(altText, docfilename);
                 btnSsave.Visible = true;
             }
             else

@@ -147,7 +147,6 @@ namespace MelnoRel.Ribbon
 
         public void showToolTipSelectLengthWarning(bool b)
         {
-            Color DefaultColors = _foreColor;
             if (b)
             {
                 // The flag is read by btnOversett_MouseEnter to decide which warning to show.
@@ -182,7 +181,6 @@ namespace MelnoRel.Ribbon
         }
         public void setBokmaalTextRtf(Word.Range r)
         {
-            String[] tmpStr = r.Text.Split(new char[] { ' ' });
             r.Copy();
             txtBokmaal.Rtf = Clipboard.GetText(TextDataFormat.Rtf);
 
@@ -242,7 +240,6 @@ namespace MelnoRel.Ribbon
             int n = 0;
             string line = "";
             List<string> pieces = new List<string>();
-            List<string> nn = new List<string>();
 
             // Each pass takes one source sentence, ending with its separator, and the translated
             // piece that pairs with it; s walks the source and n walks the translation.
@@ -250,7 +247,6 @@ namespace MelnoRel.Ribbon
             {
                 line = NBtext.Substring(s, sentenceEnd - s + 1);
                 String leading = "";
-                nn.Add(line);
                 // At most the first 10 characters are checked. The loop always stops inside the
                 // line because the line ends with a separator, which is neither a space nor "\v".
                 for (int i=0; i<10; i++)
@@ -497,10 +493,6 @@ namespace MelnoRel.Ribbon
 
             txtBokmaal.Height = groupBox1.Height-2;
             txtNynorsk.Height = groupBox2.Height-2;
-
-            Size textSize = System.Windows.Forms.TextRenderer.MeasureText("X", txtBokmaal.Font);
-            double rows = 1d * txtBokmaal.ClientSize.Height / textSize.Height;
-            double columns = 1d * txtBokmaal.ClientSize.Width / 6d;
 
             // The 10-pixel lift is applied after h2 is computed, so the boxes are sized against
             // the unshifted button position.

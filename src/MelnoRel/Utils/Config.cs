@@ -28,9 +28,7 @@ namespace MelnoRel.Utils {
                     configData = JsonConvert.DeserializeObject<ConfigData>(File.ReadAllText(configFile));
                 }
                 catch (JsonException ex) {
-                    var str = "Feil i config. Kontakt Zaltatix AS: ";
-                    string mb = "Feil!";
-                    MessageBox.Show(str + ex.Message, mb);
+                    MessageBox.Show("Feil i config. Kontakt Zaltatix AS: " + ex.Message, "Feil!");
                 }
             }
         }

@@ -66,23 +66,19 @@ namespace MelnoRel.Utils
                 return false;
             }
 
-            string filenameFn = string.Empty;
-            string filnavn = string.Empty;
+            string filenameOrig = string.Empty;
             try
             {
                 switch (appModeExt)
                 {
                     case ".docx":
-                        filenameFn = wordApplication.ActiveDocument.FullName;
-                        filnavn = wordApplication.ActiveDocument.Name;
+                        filenameOrig = wordApplication.ActiveDocument.FullName;
                         break;
                     case ".xlsx":
-                        filenameFn = excelApplication.ActiveWorkbook.FullName;
-                        filnavn = excelApplication.ActiveWorkbook.Name;
+                        filenameOrig = excelApplication.ActiveWorkbook.FullName;
                         break;
                     case ".pptx":
-                        filenameFn = powerApplication.ActivePresentation.FullName;
-                        filnavn = powerApplication.ActivePresentation.Name;
+                        filenameOrig = powerApplication.ActivePresentation.FullName;
                         break;
 
                 }
@@ -99,9 +95,7 @@ namespace MelnoRel.Utils
             string url = thisAddInGlobals.configStatic.configDataStatic.host + port + "/translateWord?stilmal=" + stilmal;
 
             string filenameTmp = tmpFolder + Guid.NewGuid() + appModeExt;
-            DateTime t = DateTime.Now;
-            string filenameOrig = filenameFn;
-            string filenameDest = tmpFolder + stilmal.Replace(' ', '_') + "_" + t.ToString("MM-dd-yyyy_HHmmss") + appModeExt;
+            string filenameDest = tmpFolder + stilmal.Replace(' ', '_') + "_" + DateTime.Now.ToString("MM-dd-yyyy_HHmmss") + appModeExt;
 
 
             SetCursor(Cursors.WaitCursor.Handle);
@@ -258,8 +252,7 @@ namespace MelnoRel.Utils
             if (thisAddInGlobals.configStatic.configDataStatic.port != "-1") port = ":" + thisAddInGlobals.configStatic.configDataStatic.port;
             string url = thisAddInGlobals.configStatic.configDataStatic.host + port + "/translateWord?stilmal=" + stilmal;
 
-            DateTime t;
-            string filenameDest, extension;
+            string filenameDest;
             Task<Stream> upload;
             using (OpenFileDialog fileDialog = new OpenFileDialog())
             {
@@ -268,9 +261,7 @@ namespace MelnoRel.Utils
                 fileDialog.RestoreDirectory = true;
                 if (fileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    t = DateTime.Now;
-
-                    filenameDest = tmpFolder + stilmal.Replace(' ', '_') + "_" + t.ToString("MM-dd-yyyy_HHmmss") + appModeExt;
+                    filenameDest = tmpFolder + stilmal.Replace(' ', '_') + "_" + DateTime.Now.ToString("MM-dd-yyyy_HHmmss") + appModeExt;
                     filename = filenameDest;
                     SetCursor(Cursors.WaitCursor.Handle);
 
@@ -285,8 +276,7 @@ namespace MelnoRel.Utils
                                 upload.Result.CopyTo(fileStream);
                             }
 
-                            extension = this.appModeExt;
-                            switch (extension)
+                            switch (appModeExt)
                             {
                                 case ".docx":
                                     //Open the returned results files                    
@@ -308,7 +298,7 @@ namespace MelnoRel.Utils
                         }
                         else
                         {
-                            retval = false; ;
+                            retval = false;
                         }
 
                     }

@@ -81,8 +81,7 @@ namespace MelnoRel.Utils {
                     return;
                 }
                 _logger.Debug("translatedText:" + apyTranslated.responseData.translatedText);
-                var trResult = apyTranslated.responseData.translatedText;
-                trReq.respJson = trResult;
+                trReq.respJson = apyTranslated.responseData.translatedText;
 
             }
             catch (HttpRequestException httpe) {

@@ -20,8 +20,7 @@ namespace MelnoRel.Utils
         }
         public char[] convert_string_to_char_array(string s)
         {
-            char[] listItems = s.Replace("\\n", "\n").Replace("\\r", "\r").Replace("\\a", "\a").ToCharArray();
-            return listItems;
+            return s.Replace("\\n", "\n").Replace("\\r", "\r").Replace("\\a", "\a").ToCharArray();
         }
     }
 }

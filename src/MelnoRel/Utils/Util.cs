@@ -23,9 +23,7 @@ namespace MelnoRel.Utils
 
         public static bool showNoResponseFromApy(ThisAddInGlobals thisAddInGlobals)
         {
-            DateTime now = DateTime.Now;
-
-            if ((now - thisAddInGlobals.noResponseFromApyShown).TotalMinutes > 2)
+            if ((DateTime.Now - thisAddInGlobals.noResponseFromApyShown).TotalMinutes > 2)
             {
                 string aHost = thisAddInGlobals.configStatic.configDataStatic.host + ":" + thisAddInGlobals.configStatic.configDataStatic.port;
                 string btxt = string.Format(thisAddInGlobals.settings.settingsData.txtIngenForbindelseText, aHost);
