@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Serilog.Core;
 using System.Diagnostics;
@@ -154,8 +155,8 @@ namespace AldaRia.Utils
                         if (appl != null)
                         {
                             currentrange.GrammarChecked = true;
-                            // Word uses -1 for True here, so proofing is turned off for the replaced text.
-                            currentrange.NoProofing = -1;
+                            // Proofing is turned off for the replaced text.
+                            currentrange.NoProofing = (int)MsoTriState.msoTrue;
                             // The range is collapsed to its end so the caret lands after the new text.
                             currentrange.Start = currentrange.End;
                             currentrange.Select();

@@ -95,7 +95,7 @@ namespace MelnoRel.Utils {
 
         private static void checkStatusCode(TranslateRequest trReq, SettingsData settingsData, ResponseStatus responseStatus) {
             // Only 403 (access refused) reaches the user as a dialog; other codes are just logged.
-            if (responseStatus.code == 403) {
+            if (responseStatus.code == (int)Net.HttpStatusCode.Forbidden) {
                 string txt = string.Format(settingsData.webReqFeilText
                            , "'" + responseStatus.message + "'", trReq.host);
 
