@@ -164,10 +164,9 @@ namespace MelnoRel.Ribbon
         public static bool saveDocAS()
         {     
         
-                Document document = appl.ActiveDocument;
                 object fileName = docfilename;
 
-                ((_Document)document).SaveAs(ref fileName);
+                appl.ActiveDocument.SaveAs(ref fileName);
 
                 return true;
         }

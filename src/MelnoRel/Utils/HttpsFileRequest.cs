@@ -50,9 +50,9 @@ namespace MelnoRel.Utils
             try
             {
                 Directory.CreateDirectory(tmpDir);
-                foreach (string file in System.IO.Directory.GetFiles(new System.IO.DirectoryInfo(tmpDir).ToString()))
+                foreach (string file in Directory.GetFiles(tmpDir))
                 {
-                    System.IO.File.Delete(file);
+                    File.Delete(file);
                 }
             }
             catch (Exception e) { }
