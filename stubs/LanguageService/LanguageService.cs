@@ -34,7 +34,7 @@ namespace LanguageService
         public Server(int port, params string[] keys)
         {
             this.keys = keys;
-            words = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ordliste.txt"))
+            words = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "ordliste.txt"))
                 .Where(l => l.Length > 0 && !l.StartsWith("#")).Select(l => l.Split('\t')).ToList();
             listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         }

@@ -96,7 +96,7 @@ namespace AldaRia.Tests
             using (var s = new Session(document: null))
             {
                 var picked = Path.Combine(s.Folder, "valt.docx");
-                File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "eksempel.docx"), picked);
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(FileTests).Assembly.Location), "eksempel.docx"), picked);
                 s.Click("btnOmsetFil");
                 var dialog = Ui.Dialog<Form>("Open");
                 Ui.On(dialog, () => Ui.All(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = picked);

@@ -217,7 +217,7 @@ namespace AldaRia.Tests
 
             DocumentPath = Path.Combine(Folder, "dokument.docx");
             if (document != null)
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, document), DocumentPath);
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Session).Assembly.Location), document), DocumentPath);
             Ui.Run(() =>
             {
                 Word = new Word.Application();

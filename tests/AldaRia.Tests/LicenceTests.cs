@@ -130,7 +130,7 @@ namespace AldaRia.Tests
 
                 s.Click("btnVisSkjulRedigering");
                 var window = Ui.Dialog<LicenseFrm>();
-                Assert.Equal("ABCD-1234", Ui.Text(window, "txtActivationKey"));
+                Ui.Until(() => Ui.Text(window, "txtActivationKey") == "ABCD-1234", "the stored key", onUi: false);
                 Ui.Click(window, "btnDeactivate");
                 var ask = Ui.Dialog<YesNoFrm>("Deaktiver lisensen");
                 Assert.Contains("Vil du deaktivere lisensen ABCD-1234", Ui.Shown(ask));
